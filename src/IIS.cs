@@ -228,13 +228,16 @@ namespace IISBak
                     // Each pool overwrites the label text, so it ends showing the last pool's
                     // name.
                     pr.Text=site.Name;
+                    Bak.BackEntPath(site, "pool", null, null, fileName);
                 }
             }       
         }
         /// <summary>
         /// 备份IIS
         /// </summary>
-        public static void BakWeb()
+        /// <param name="fileName">保存路径</param>
+        /// <param name="pf">进度提示</param>
+        public static void BakWeb(string fileName, Form1 pf)
         {
             int count = 0;
             string webEntry = string.Format("IIS://{0}/w3svc", HostName); ;
@@ -245,9 +248,9 @@ namespace IISBak
                 if (site.SchemaClassName == "IIsWebServer")
                 {
                     count ++;
-                    // A new Form1 is made for every site, and GetAllWeb recounts the total on each
-                    // pass. With 3 sites the progress calls are (3,1), (3,2), (3,3).
-                    Form1 pf = new Form1();
+                    Bak.BackEntPath(GetIISWebSite(site.Name), "web", ReturnRootrent(site.Name), ReturnVirRoot(site.Name), fileName);
+                    // GetAllWeb recounts the total on each pass. With 3 sites the progress calls
+                    // are (3,1), (3,2), (3,3).
                     string comment = site.Properties["ServerComment"][0].ToString();
                     pf.ShowProess(GetAllWeb().Count,count,comment);
                 }
