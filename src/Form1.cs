@@ -58,7 +58,7 @@ namespace IISBak
         /// 读取备份文件
         /// </summary>
         /// <param name="fileName">备份文件</param>
-        private static XmlDocument ReadBak(string fileName)
+        internal static XmlDocument ReadBak(string fileName)
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(("<root>" + File.ReadAllText(fileName) + "</root>").Replace(Environment.NewLine, ""));
