@@ -58,7 +58,7 @@ namespace IISBak.Tests
         private void Connect(string host)
         {
             form.txtHost.Text = host;
-            form.btnConnect.PerformClick();
+            Assert.Null(ClickForMessage(form.btnConnect));
         }
 
         private void Backup(string host, string bakName)
@@ -74,7 +74,7 @@ namespace IISBak.Tests
             form.txtBakName.Text = name;
             form.chkUser.Checked = accounts;
             form.chkDacl.Checked = permissions;
-            form.btnGhost.PerformClick();
+            Assert.Null(ClickForMessage(form.btnGhost));
         }
 
         /// <summary>Clicks the button and returns the caption of the message box it opens (closing it), or null.</summary>
