@@ -264,22 +264,18 @@ namespace System.DirectoryServices
             List<object> list = new List<object>();
             for (XmlElement e = start; e != null && e.Name == "key" && list.Count == 0; e = e.ParentNode as XmlElement)
             {
-                foreach (XmlNode node in e.ChildNodes)
+                foreach (XmlElement p in HostStore.Children(e, "prop", propertyName))
                 {
-                    XmlElement p = node as XmlElement;
-                    if (p != null && p.Name == "prop" && string.Equals(p.GetAttribute("name"), propertyName, StringComparison.OrdinalIgnoreCase))
+                    if (p.HasAttribute("extension"))
                     {
-                        if (p.HasAttribute("extension"))
-                        {
-                            MimeMapClass mime = new MimeMapClass();
-                            mime.Extension = p.GetAttribute("extension");
-                            mime.MimeType = p.InnerText;
-                            list.Add(mime);
-                        }
-                        else
-                        {
-                            list.Add(p.InnerText);
-                        }
+                        MimeMapClass mime = new MimeMapClass();
+                        mime.Extension = p.GetAttribute("extension");
+                        mime.MimeType = p.InnerText;
+                        list.Add(mime);
+                    }
+                    else
+                    {
+                        list.Add(p.InnerText);
                     }
                 }
             }
@@ -294,13 +290,9 @@ namespace System.DirectoryServices
                 {
                     continue;
                 }
-                for (int i = e.ChildNodes.Count - 1; i >= 0; i--)
+                foreach (XmlElement old in HostStore.Children(e, "prop", values.Name))
                 {
-                    XmlElement p = e.ChildNodes[i] as XmlElement;
-                    if (p != null && p.Name == "prop" && string.Equals(p.GetAttribute("name"), values.Name, StringComparison.OrdinalIgnoreCase))
-                    {
-                        e.RemoveChild(p);
-                    }
+                    e.RemoveChild(old);
                 }
                 foreach (object value in values)
                 {

@@ -3,6 +3,7 @@
 // environment variable IISBAK_HOSTS names. An empty name, "localhost" and this machine's name
 // all mean localhost.xml. A host with no file can't be reached.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Xml;
@@ -55,18 +56,26 @@ namespace IISBak.Stubs
             return section;
         }
 
-        /// <summary>The child element of this kind whose attribute "name" matches, ignoring case.</summary>
-        public static XmlElement Child(XmlElement parent, string kind, string name)
+        /// <summary>The child elements of this kind whose attribute "name" matches, ignoring case.</summary>
+        public static List<XmlElement> Children(XmlElement parent, string kind, string name)
         {
+            List<XmlElement> list = new List<XmlElement>();
             foreach (XmlNode node in parent.ChildNodes)
             {
                 XmlElement e = node as XmlElement;
                 if (e != null && e.Name == kind && string.Equals(e.GetAttribute("name"), name, StringComparison.OrdinalIgnoreCase))
                 {
-                    return e;
+                    list.Add(e);
                 }
             }
-            return null;
+            return list;
+        }
+
+        /// <summary>The first of those, or null.</summary>
+        public static XmlElement Child(XmlElement parent, string kind, string name)
+        {
+            List<XmlElement> list = Children(parent, kind, name);
+            return list.Count == 0 ? null : list[0];
         }
     }
 }
