@@ -116,7 +116,10 @@ namespace IISBak
                 Write(ent, "AppRoot", write);
                 write.WriteLine("]]></AppRoot>");
                 write.WriteLine("<MimeMap><![CDATA[");
-                Write(rootent, "MimeMap", write);
+                if (rootent != null)
+                {
+                    Write(rootent, "MimeMap", write);
+                }
                 write.WriteLine("]]></MimeMap>");
                 write.WriteLine("<AccessFlags><![CDATA[" + ent.Properties["AccessFlags"][0].ToString() + "]]></AccessFlags>");
                 if (rootent != null)
@@ -169,7 +172,7 @@ namespace IISBak
                         write.WriteLine("<AuthAnonymous><![CDATA[" + virroot[n].Properties["AuthAnonymous"][0].ToString() + "]]></AuthAnonymous>");
                         write.WriteLine("</item>");
                     }
-                    catch { }
+                    catch { write.WriteLine("</item>"); }
                 }
                 write.WriteLine("</IIsWebVirtualDir>");
                 write.WriteLine("</webItem>");
@@ -207,7 +210,10 @@ namespace IISBak
                 Write(ent, "AppRoot", write);
                 write.WriteLine("]]></AppRoot>");
                 write.WriteLine("<MimeMap><![CDATA[");
-                Write(rootent, "MimeMap", write);
+                if (rootent != null)
+                {
+                    Write(rootent, "MimeMap", write);
+                }
                 write.WriteLine("]]></MimeMap>");
                 write.WriteLine("<AccessFlags><![CDATA[" + ent.Properties["AccessFlags"][0].ToString() + "]]></AccessFlags>");
                 if (rootent != null)
@@ -260,7 +266,7 @@ namespace IISBak
                         write.WriteLine("<AuthAnonymous><![CDATA[" + virroot[n].Properties["AuthAnonymous"][0].ToString() + "]]></AuthAnonymous>");
                         write.WriteLine("</item>");
                     }
-                    catch { }
+                    catch { write.WriteLine("</item>"); }
                 }
                 write.WriteLine("</IIsWebVirtualDir>");
                 write.WriteLine("</webItem>");

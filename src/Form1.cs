@@ -97,6 +97,9 @@ namespace IISBak
         private void btnBak_Click(object sender, EventArgs e)
         {
             Directory.CreateDirectory(Application.StartupPath + "\\bak");
+            // Bak appends each pool and site to its file, so an older backup of this name goes first.
+            File.Delete(Application.StartupPath + "\\bak\\appPool" + txtBakName.Text + ".bak");
+            File.Delete(Application.StartupPath + "\\bak\\web" + txtBakName.Text + ".bak");
             IIS.BakWebPool(txtBakName.Text, lblProess);
             IIS.BakWeb(txtBakName.Text, this);
         }

@@ -46,9 +46,7 @@ namespace IISBak
         public static System.DirectoryServices.DirectoryEntry GetIISWebSite(string siteID)
         {
             string entPath = string.Format("IIS://{0}/w3svc", HostName);
-            // This binds without HostUser and HostPass, unlike the lookups that go through
-            // GetDirectoryEntry.
-            System.DirectoryServices.DirectoryEntry ent = new System.DirectoryServices.DirectoryEntry(entPath);
+            System.DirectoryServices.DirectoryEntry ent = GetDirectoryEntry(entPath);
 
             try
             {
@@ -275,7 +273,7 @@ namespace IISBak
             string AppPoolsPath = string.Format("IIS://{0}/W3SVC/AppPools", HostName); ;
             DirectoryEntry root = GetDirectoryEntry(AppPoolsPath);
 
-            // Any exception ends this pool's restore without a message. An account already made by
+            // Any exception ends this pool's restore with a message. An account already made by
             // CreateUser stays.
             try
             {
@@ -296,9 +294,9 @@ namespace IISBak
                 oPool.Properties["CPUResetInterval"][0] = cpui;
                 oPool.CommitChanges();
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(poolName + "：" + ex.Message, "恢复应用程序池失败");
             }
         }
         /// <summary>
@@ -361,7 +359,7 @@ namespace IISBak
                 Sid sd = new Sid(strUserName);
                 // The inherit flags let new files and subfolders pick up the ACE. Existing ones
                 // are handled by the loops below.
-                dalFile.AddAce(new AceAccessAllowed(sd, AccessType.GENERIC_ALL | AccessType.GENERIC_READ | AccessType.GENERIC_WRITE | AccessType.GENERIC_EXECUTE | AccessType.DELETE, AceFlags.OBJECT_INHERIT_ACE | AceFlags.CONTAINER_INHERIT_ACE));
+                dalFile.AddAce(new AceAccessAllowed(sd, AccessType.GENERIC_READ | AccessType.GENERIC_EXECUTE, AceFlags.OBJECT_INHERIT_ACE | AceFlags.CONTAINER_INHERIT_ACE));
 
                 sdDriFile.SetDacl(dalFile);
                 sdDriFile.SetFileSecurity(strSitePath, SECURITY_INFORMATION.DACL_SECURITY_INFORMATION);
@@ -395,8 +393,8 @@ namespace IISBak
         public static void GhostWebHost(XmlNode list,bool user,bool userPath)
         {
             // SelectSingleNode yields null for a missing element, so reading InnerText throws. The
-            // catch then ends the restore without a message, and every step already committed
-            // stays in place.
+            // catch then ends the restore with a message, and every step already committed stays
+            // in place.
             try
             {
 
@@ -444,23 +442,24 @@ namespace IISBak
                 //写入脚本映射
                 string aa = list.SelectSingleNode("ScriptMaps").InnerText;
                 string[] aas = aa.Split('#');
+                // The maps inherited by the new site are replaced by the backup's, as a whole.
+                webHost.Properties["ScriptMaps"].Clear();
                 for (int i = 0; i < aas.Length; i++)
                 {
                     if (aas[i] != "")
                     {
-                        // Values are written by index i, which also counts skipped empty pieces.
-                        // The bindings above use Add instead.
-                        webHost.Properties["ScriptMaps"][i] = aas[i];
+                        webHost.Properties["ScriptMaps"].Add(aas[i]);
                     }
                 }
                 //自定义错误
                 string cc = list.SelectSingleNode("HttpErrors").InnerText;
                 string[] ccs = cc.Split('#');
+                webHost.Properties["HttpErrors"].Clear();
                 for (int i = 0; i < ccs.Length; i++)
                 {
                     if (ccs[i] != "")
                     {
-                        webHost.Properties["HttpErrors"][i] = ccs[i];
+                        webHost.Properties["HttpErrors"].Add(ccs[i]);
                     }
                 }
                 //日志格式
@@ -557,8 +556,9 @@ namespace IISBak
                     CreateVirDr(list.SelectSingleNode("webID").InnerText, iisList[i]);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "恢复站点失败");
             }
         }
         /// <summary>
@@ -615,8 +615,9 @@ namespace IISBak
                 // written.
                 root1.CommitChanges();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "恢复虚拟目录失败");
             }
         }
     }

@@ -316,8 +316,10 @@ namespace System.DirectoryServices
     }
 
     /// <summary>
-    /// A property's values. Setting [i] past the last value adds one; Value is null with no value,
-    /// the value itself with one, and an object[] with several.
+    /// A property's values. Setting [0] of a property with no value adds one, as the metabase's
+    /// schema default would stand there; setting [i] past the last value of a property that has
+    /// some throws. Value is null with no value, the value itself with one, and an object[] with
+    /// several.
     /// </summary>
     public class PropertyValueCollection : IEnumerable
     {
@@ -341,9 +343,13 @@ namespace System.DirectoryServices
                 {
                     values[index] = value;
                 }
-                else
+                else if (index == 0)
                 {
                     values.Add(value);
+                }
+                else
+                {
+                    throw new ArgumentOutOfRangeException("index");
                 }
             }
         }
@@ -367,6 +373,12 @@ namespace System.DirectoryServices
                     values.Add(value);
                 }
             }
+        }
+
+        public void Clear()
+        {
+            Changed = true;
+            values.Clear();
         }
 
         public int Add(object value)

@@ -14,10 +14,7 @@ namespace Microsoft.Win32.Security
     [Flags]
     public enum AccessType : uint
     {
-        DELETE = 0x00010000,
-        GENERIC_ALL = 0x10000000,
         GENERIC_EXECUTE = 0x20000000,
-        GENERIC_WRITE = 0x40000000,
         GENERIC_READ = 0x80000000
     }
 

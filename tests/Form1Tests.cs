@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
@@ -58,7 +59,7 @@ namespace IISBak.Tests
         private void Connect(string host)
         {
             form.txtHost.Text = host;
-            Assert.Null(ClickForMessage(form.btnConnect));
+            Assert.Empty(ClickForMessages(form.btnConnect));
         }
 
         private void Backup(string host, string bakName)
@@ -68,29 +69,30 @@ namespace IISBak.Tests
             form.btnBak.PerformClick();
         }
 
-        private void Restore(string host, bool accounts, bool permissions)
+        private List<string> Restore(string host, bool accounts, bool permissions)
         {
             Connect(host);
             form.txtBakName.Text = name;
             form.chkUser.Checked = accounts;
             form.chkDacl.Checked = permissions;
-            Assert.Null(ClickForMessage(form.btnGhost));
+            return ClickForMessages(form.btnGhost);
         }
 
-        /// <summary>Clicks the button and returns the caption of the message box it opens (closing it), or null.</summary>
-        private string ClickForMessage(Button button)
+        /// <summary>Clicks the button and returns the captions of the message boxes it opens, closing each.</summary>
+        private List<string> ClickForMessages(Button button)
         {
-            string caption = null;
+            List<Form> seen = new List<Form>();
+            List<string> captions = new List<string>();
             Timer timer = new Timer();
             timer.Interval = 100;
             timer.Tick += delegate
             {
                 foreach (Form open in Application.OpenForms)
                 {
-                    if (open != form)
+                    if (open != form && !seen.Contains(open))
                     {
-                        caption = open.Text;
-                        timer.Stop();
+                        seen.Add(open);
+                        captions.Add(open.Text);
                         open.Close();
                         return;
                     }
@@ -99,7 +101,7 @@ namespace IISBak.Tests
             timer.Start();
             button.PerformClick();
             timer.Dispose();
-            return caption;
+            return captions;
         }
 
         private static string[] Items(ListBox list)
@@ -126,7 +128,7 @@ namespace IISBak.Tests
         {
             form.txtHost.Text = "nohost";
 
-            Assert.Equal("无法连接主机", ClickForMessage(form.btnConnect));
+            Assert.Equal(new[] { "无法连接主机" }, ClickForMessages(form.btnConnect));
             Assert.Empty(form.lstWeb.Items);
         }
 
@@ -134,6 +136,8 @@ namespace IISBak.Tests
         public void BackupWritesEveryPoolAndSite()
         {
             Backup("localhost", name);
+            // A second backup of the same name takes the place of the first.
+            form.btnBak.PerformClick();
 
             string pools = File.ReadAllText(Bak("appPool", name));
             Assert.Contains("<poolName>DefaultAppPool</poolName>", pools);
@@ -146,6 +150,16 @@ namespace IISBak.Tests
             Assert.Equal("Plain Site", webs[1].SelectSingleNode("ServerComment").InnerText);
             Assert.Equal(2, form.progressBar1.Value);
             Assert.Equal(form.progressBar1.Maximum, form.progressBar1.Value);
+
+            // A site given no root entry is written, and appended, without the root's fields.
+            for (int i = 0; i < 2; i++)
+            {
+                IISBak.Bak.BackEntPath(IIS.GetIISWebSite("2"), "web", null, IIS.ReturnVirRoot("2"), name + "noroot");
+            }
+            webs = Form1.ReadBak(Bak("web", name + "noroot")).SelectNodes("//webItem");
+            Assert.Equal(2, webs.Count);
+            Assert.Equal("", webs[1].SelectSingleNode("MimeMap").InnerText);
+            Assert.Null(webs[1].SelectSingleNode("Path"));
         }
 
         [Fact]
@@ -155,7 +169,7 @@ namespace IISBak.Tests
             File.WriteAllText(dir + "/www/shop/index.htm", "shop");
             Backup("localhost", name);
 
-            Restore("newhost", true, true);
+            Assert.Empty(Restore("newhost", true, true));
 
             Assert.Equal(new[] { "Shop Site:1", "Plain Site:2" }, Items(form.lstWeb));
             Assert.Equal(new[] { "DefaultAppPool", "ShopPool" }, Items(form.lstPool));
@@ -164,12 +178,14 @@ namespace IISBak.Tests
             {
                 Assert.NotNull(local.SelectSingleNode("//WinNT/key[@name='" + account + "'][@class='user']"));
             }
-            Assert.NotNull(local.SelectSingleNode("//Security/dacl[@path='" + dir + "/www/shop']/ace[@account='IUSR_SHOP']"));
+            // The anonymous user may read and run the site's files, but not change them.
+            Assert.Equal("GENERIC_EXECUTE, GENERIC_READ", local.SelectSingleNode("//Security/dacl[@path='" + dir + "/www/shop']/ace[@account='IUSR_SHOP']/@access").Value);
             Assert.NotNull(local.SelectSingleNode("//Security/dacl[@path='" + dir + "/www/shop/index.htm']/ace[@account='IUSR_SHOP']"));
             Assert.NotNull(local.SelectSingleNode("//Security/dacl[@path='" + dir + "/www/plain']/ace[@account='IUSR_WEB']"));
 
-            // A backup of the restored host holds the same pools and sites; only the site's own
-            // anonymous user, inherited from the new host's W3SVC, differs.
+            // A backup of the restored host holds the same pools and sites, script maps and errors
+            // more or fewer than the new host's own among them; only the site's own anonymous
+            // user, inherited from the new host's W3SVC, differs.
             Backup("newhost", name + "again");
             Assert.Equal(File.ReadAllText(Bak("appPool", name)), File.ReadAllText(Bak("appPool", name + "again")));
             XmlNodeList before = Form1.ReadBak(Bak("web", name)).SelectNodes("//webItem");
@@ -193,17 +209,17 @@ namespace IISBak.Tests
             Connect("newhost");
             form.txtBakName.Text = name;
 
-            Assert.Equal("恢复", ClickForMessage(form.btnGhost));
+            Assert.Equal(new[] { "恢复" }, ClickForMessages(form.btnGhost));
             Assert.Empty(form.lstWeb.Items);
         }
 
         [Fact]
-        public void RestoreOfSitesAndPoolsThatExistChangesNothing()
+        public void RestoreOfSitesAndPoolsThatExistSaysSoAndChangesNothing()
         {
             Backup("localhost", name);
             string before = File.ReadAllText(Path.Combine(dir, "hosts", "localhost.xml"));
 
-            Restore("localhost", false, false);
+            Assert.Equal(new[] { "恢复应用程序池失败", "恢复应用程序池失败", "恢复站点失败", "恢复站点失败" }, Restore("localhost", false, false));
 
             Assert.Equal(before, File.ReadAllText(Path.Combine(dir, "hosts", "localhost.xml")));
         }
@@ -213,7 +229,7 @@ namespace IISBak.Tests
         {
             Backup("localhost", name);
 
-            Restore("newhost", false, true);
+            Assert.Empty(Restore("newhost", false, true));
 
             Assert.Equal(2, form.lstWeb.Items.Count);
             Assert.Null(Host("localhost").SelectSingleNode("//Security/dacl"));
