@@ -64,6 +64,14 @@ namespace IISBak
             doc.LoadXml(("<root>" + File.ReadAllText(fileName) + "</root>").Replace(Environment.NewLine, ""));
             return doc;
         }
+        /// <summary>
+        /// 备份文件路径
+        /// </summary>
+        /// <param name="kind">appPool或web</param>
+        private string BakFile(string kind)
+        {
+            return Application.StartupPath + "\\bak\\" + kind + txtBakName.Text + ".bak";
+        }
         //连接
         private void btnConnect_Click(object sender, EventArgs e)
         {
@@ -98,16 +106,16 @@ namespace IISBak
         {
             Directory.CreateDirectory(Application.StartupPath + "\\bak");
             // Bak appends each pool and site to its file, so an older backup of this name goes first.
-            File.Delete(Application.StartupPath + "\\bak\\appPool" + txtBakName.Text + ".bak");
-            File.Delete(Application.StartupPath + "\\bak\\web" + txtBakName.Text + ".bak");
+            File.Delete(BakFile("appPool"));
+            File.Delete(BakFile("web"));
             IIS.BakWebPool(txtBakName.Text, lblProess);
             IIS.BakWeb(txtBakName.Text, this);
         }
         //恢复
         private void btnGhost_Click(object sender, EventArgs e)
         {
-            string poolFile = Application.StartupPath + "\\bak\\appPool" + txtBakName.Text + ".bak";
-            string webFile = Application.StartupPath + "\\bak\\web" + txtBakName.Text + ".bak";
+            string poolFile = BakFile("appPool");
+            string webFile = BakFile("web");
             if (!File.Exists(poolFile) || !File.Exists(webFile))
             {
                 MessageBox.Show("备份文件不存在：" + txtBakName.Text, "恢复");
