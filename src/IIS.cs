@@ -83,7 +83,7 @@ namespace IISBak
         public static string ReturnPath(string siteID)
         {
             string path = "";
-            string entPath = string.Format("IIS://{0}/w3svc", HostName); ;
+            string entPath = string.Format("IIS://{0}/w3svc", HostName);
             System.DirectoryServices.DirectoryEntry ent = GetDirectoryEntry(entPath);
             // Find throws for an unknown site ID, and with no catch here the exception reaches the
             // caller.
@@ -141,7 +141,7 @@ namespace IISBak
             {
                 if (site.SchemaClassName == "IIsWebVirtualDir")
                 {
-                    list.Add(site.Name); ;
+                    list.Add(site.Name);
                 }
             }
             return list;
@@ -173,7 +173,7 @@ namespace IISBak
         public static List<string> GetAllWeb()
         {
             List<string> list = new List<string>();
-            string webEntry = string.Format("IIS://{0}/w3svc", HostName); ;
+            string webEntry = string.Format("IIS://{0}/w3svc", HostName);
             DirectoryEntry root = GetDirectoryEntry(webEntry);
 
             foreach (DirectoryEntry site in root.Children)
@@ -183,7 +183,7 @@ namespace IISBak
                     // Each entry is "ServerComment:siteID", e.g. "Default Web Site:1". Split on
                     // the last ':' because a comment may contain one.
                     string comment = site.Properties["ServerComment"][0].ToString();
-                    list.Add(comment + ":" + site.Name.ToString());
+                    list.Add(comment + ":" + site.Name);
                 }
             }
             return list;
@@ -238,7 +238,7 @@ namespace IISBak
         public static void BakWeb(string fileName, Form1 pf)
         {
             int count = 0;
-            string webEntry = string.Format("IIS://{0}/w3svc", HostName); ;
+            string webEntry = string.Format("IIS://{0}/w3svc", HostName);
             DirectoryEntry root = GetDirectoryEntry(webEntry);
 
             foreach (DirectoryEntry site in root.Children)
@@ -270,7 +270,7 @@ namespace IISBak
         /// <param name="cpui">Cpu重置间隔时间</param>
         public static void GhostPool(string poolName, string type, string name, string pass, string per, string mp, string perrm, string cpul, string cpui, bool user, bool passUser)
         {
-            string AppPoolsPath = string.Format("IIS://{0}/W3SVC/AppPools", HostName); ;
+            string AppPoolsPath = string.Format("IIS://{0}/W3SVC/AppPools", HostName);
             DirectoryEntry root = GetDirectoryEntry(AppPoolsPath);
 
             // Any exception ends this pool's restore with a message. An account already made by
