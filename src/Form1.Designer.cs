@@ -50,7 +50,7 @@ namespace IISBak
             this.chkUser = new System.Windows.Forms.CheckBox();
             this.chkDacl = new System.Windows.Forms.CheckBox();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
-            this.lblProess = new System.Windows.Forms.Label();
+            this.lblProgress = new System.Windows.Forms.Label();
             this.lblNum = new System.Windows.Forms.Label();
             this.txtNum = new System.Windows.Forms.TextBox();
             this.SuspendLayout();
@@ -206,11 +206,11 @@ namespace IISBak
             this.progressBar1.Name = "progressBar1";
             this.progressBar1.Size = new System.Drawing.Size(568, 20);
             // 
-            // lblProess
+            // lblProgress
             // 
-            this.lblProess.Location = new System.Drawing.Point(12, 385);
-            this.lblProess.Name = "lblProess";
-            this.lblProess.Size = new System.Drawing.Size(568, 20);
+            this.lblProgress.Location = new System.Drawing.Point(12, 385);
+            this.lblProgress.Name = "lblProgress";
+            this.lblProgress.Size = new System.Drawing.Size(568, 20);
             // 
             // lblNum
             // 
@@ -255,7 +255,7 @@ namespace IISBak
             this.Controls.Add(this.chkUser);
             this.Controls.Add(this.chkDacl);
             this.Controls.Add(this.progressBar1);
-            this.Controls.Add(this.lblProess);
+            this.Controls.Add(this.lblProgress);
             this.Controls.Add(this.lblNum);
             this.Controls.Add(this.txtNum);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -291,7 +291,7 @@ namespace IISBak
         internal System.Windows.Forms.CheckBox chkUser;
         internal System.Windows.Forms.CheckBox chkDacl;
         internal System.Windows.Forms.ProgressBar progressBar1;
-        internal System.Windows.Forms.Label lblProess;
+        internal System.Windows.Forms.Label lblProgress;
         internal System.Windows.Forms.Label lblNum;
         internal System.Windows.Forms.TextBox txtNum;
     }

@@ -29,11 +29,11 @@ namespace IISBak
         /// <param name="total">站点总数</param>
         /// <param name="count">已备份站点数</param>
         /// <param name="name">当前站点名称</param>
-        public void ShowProess(int total, int count, string name)
+        public void ShowProgress(int total, int count, string name)
         {
             progressBar1.Maximum = total;
             progressBar1.Value = count;
-            lblProess.Text = name;
+            lblProgress.Text = name;
             this.Refresh();
         }
         /// <summary>
@@ -108,7 +108,7 @@ namespace IISBak
             // Bak appends each pool and site to its file, so an older backup of this name goes first.
             File.Delete(BakFile("appPool"));
             File.Delete(BakFile("web"));
-            IIS.BakWebPool(txtBakName.Text, lblProess);
+            IIS.BakWebPool(txtBakName.Text, lblProgress);
             IIS.BakWeb(txtBakName.Text, this);
         }
         //恢复

@@ -250,7 +250,7 @@ namespace IISBak
                     // GetAllWeb recounts the total on each pass. With 3 sites the progress calls
                     // are (3,1), (3,2), (3,3).
                     string comment = site.Properties["ServerComment"][0].ToString();
-                    pf.ShowProess(GetAllWeb().Count,count,comment);
+                    pf.ShowProgress(GetAllWeb().Count,count,comment);
                 }
             }
 
