@@ -52,8 +52,7 @@ namespace IISBak
             {
                 // Find throws when no IIsWebServer has this ID. The catch turns that into null, so
                 // callers must check the result.
-                System.DirectoryServices.DirectoryEntry vDir = ent.Children.Find(siteID, "IIsWebServer");
-                return vDir;
+                return ent.Children.Find(siteID, "IIsWebServer");
             }
             catch
             {
@@ -87,15 +86,15 @@ namespace IISBak
             System.DirectoryServices.DirectoryEntry ent = GetDirectoryEntry(entPath);
             // Find throws for an unknown site ID, and with no catch here the exception reaches the
             // caller.
-            System.DirectoryServices.DirectoryEntry vDir = ent.Children.Find(siteID, "IIsWebServer");
+            System.DirectoryServices.DirectoryEntry site = ent.Children.Find(siteID, "IIsWebServer");
 
             // The last IIsWebVirtualDir child found wins. With none, the result stays an empty
             // string.
-            foreach (System.DirectoryServices.DirectoryEntry site in vDir.Children)
+            foreach (System.DirectoryServices.DirectoryEntry vDir in site.Children)
             {
-                if (site.SchemaClassName == "IIsWebVirtualDir")
+                if (vDir.SchemaClassName == "IIsWebVirtualDir")
                 {
-                    path = site.Properties["Path"][0].ToString();
+                    path = vDir.Properties["Path"][0].ToString();
                 }
             }
             return path;
@@ -110,15 +109,15 @@ namespace IISBak
             System.DirectoryServices.DirectoryEntry de = new DirectoryEntry();
             string entPath = string.Format("IIS://{0}/w3svc", HostName);
             System.DirectoryServices.DirectoryEntry ent = GetDirectoryEntry(entPath);
-            System.DirectoryServices.DirectoryEntry vDir = ent.Children.Find(siteID, "IIsWebServer");
+            System.DirectoryServices.DirectoryEntry site = ent.Children.Find(siteID, "IIsWebServer");
 
             // As in ReturnPath, the last virtual directory wins. With none, an unbound
             // DirectoryEntry is returned instead of null.
-            foreach (System.DirectoryServices.DirectoryEntry site in vDir.Children)
+            foreach (System.DirectoryServices.DirectoryEntry vDir in site.Children)
             {
-                if (site.SchemaClassName == "IIsWebVirtualDir")
+                if (vDir.SchemaClassName == "IIsWebVirtualDir")
                 {
-                    de = site;
+                    de = vDir;
                 }
             }
             return de;
@@ -137,11 +136,11 @@ namespace IISBak
             System.DirectoryServices.DirectoryEntry vDir = GetDirectoryEntry(root);
 
 
-            foreach (System.DirectoryServices.DirectoryEntry site in vDir.Children)
+            foreach (System.DirectoryServices.DirectoryEntry dir in vDir.Children)
             {
-                if (site.SchemaClassName == "IIsWebVirtualDir")
+                if (dir.SchemaClassName == "IIsWebVirtualDir")
                 {
-                    list.Add(site.Name);
+                    list.Add(dir.Name);
                 }
             }
             return list;
@@ -157,11 +156,11 @@ namespace IISBak
             string root = "IIS://" + HostName + "/W3SVC/" + siteID + "/ROOT";
             System.DirectoryServices.DirectoryEntry vDir = GetDirectoryEntry(root);
 
-            foreach (System.DirectoryServices.DirectoryEntry site in vDir.Children)
+            foreach (System.DirectoryServices.DirectoryEntry dir in vDir.Children)
             {
-                if (site.SchemaClassName == "IIsWebVirtualDir")
+                if (dir.SchemaClassName == "IIsWebVirtualDir")
                 {
-                    list.Add(site);
+                    list.Add(dir);
                 }
             }
             return list;
@@ -200,11 +199,11 @@ namespace IISBak
             DirectoryEntry root = GetDirectoryEntry(AppPoolsPath);
 
 
-            foreach (DirectoryEntry site in root.Children)
+            foreach (DirectoryEntry pool in root.Children)
             {
-                if (site.SchemaClassName == "IIsApplicationPool")
+                if (pool.SchemaClassName == "IIsApplicationPool")
                 {
-                    list.Add(site.Name);
+                    list.Add(pool.Name);
                 }
             }
             return list;
@@ -219,14 +218,14 @@ namespace IISBak
             string AppPoolsPath = string.Format("IIS://{0}/W3SVC/AppPools", HostName);
             DirectoryEntry root = GetDirectoryEntry(AppPoolsPath);
 
-            foreach (DirectoryEntry site in root.Children)
+            foreach (DirectoryEntry pool in root.Children)
             {
-                if (site.SchemaClassName == "IIsApplicationPool")
+                if (pool.SchemaClassName == "IIsApplicationPool")
                 {
                     // Each pool overwrites the label text, so it ends showing the last pool's
                     // name.
-                    pr.Text=site.Name;
-                    Bak.BackEntPath(site, "pool", null, null, fileName);
+                    pr.Text=pool.Name;
+                    Bak.BackEntPath(pool, "pool", null, null, fileName);
                 }
             }       
         }
