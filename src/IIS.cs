@@ -104,7 +104,7 @@ namespace IISBak
         /// </summary>
         /// <param name="siteID">站点id</param>
         /// <returns>DirectoryEntry</returns>
-        public static DirectoryEntry ReturnRootrent(string siteID)
+        public static DirectoryEntry ReturnRootEnt(string siteID)
         {
             System.DirectoryServices.DirectoryEntry de = new DirectoryEntry();
             string entPath = string.Format("IIS://{0}/w3svc", HostName);
@@ -245,7 +245,7 @@ namespace IISBak
                 if (site.SchemaClassName == "IIsWebServer")
                 {
                     count ++;
-                    Bak.BackEntPath(GetIISWebSite(site.Name), "web", ReturnRootrent(site.Name), ReturnVirRoot(site.Name), fileName);
+                    Bak.BackEntPath(GetIISWebSite(site.Name), "web", ReturnRootEnt(site.Name), ReturnVirRoot(site.Name), fileName);
                     // GetAllWeb recounts the total on each pass. With 3 sites the progress calls
                     // are (3,1), (3,2), (3,3).
                     string comment = site.Properties["ServerComment"][0].ToString();
