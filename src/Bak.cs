@@ -286,9 +286,8 @@ namespace IISBak
             if (name == "MimeMap")
             {
                 PropertyValueCollection values = ent.Properties[name];
-                foreach (Object val in values)
+                foreach (IISMimeType mime in values)
                 {
-                    IISMimeType mime = (IISMimeType)val;
                     write.Write(mime.Extension + "&" + mime.MimeType + "#");
                 }
             }
